@@ -601,10 +601,10 @@ namespace VocabActivity
 			alternatingCellStyle.ForeColor = Color.Black;
 			cdata.AlternatingRowsDefaultCellStyle = alternatingCellStyle;
 			cdata.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			cdata.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
 			cdata.BackgroundColor = Color.White;
 			cdata.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
 			cdata.Columns.AddRange(new DataGridViewColumn[] { numberColumn, wordColumn, translationColumn });
+			cdata.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
 			defaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
 			defaultCellStyle.BackColor = SystemColors.Window;
 			defaultCellStyle.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -622,6 +622,8 @@ namespace VocabActivity
 			cdata.CellEndEdit += cdata_CellEndEdit;
 			cdata.CellEnter += cdata_CellEnter;
 			cdata.RowsAdded += cdata_RowsAdded;
+			// Mono raises no RowsAdded when the user's typing commits the new row, only UserAddedRow.
+			cdata.UserAddedRow += (sender, e) => cdata_RowsAdded(sender, null);
 			numberColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 			numberColumn.Frozen = true;
 			numberColumn.HeaderText = string.Empty;

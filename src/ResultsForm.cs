@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using STM.Objects;
 using VocabActivity.Common;
 using STMCommon;
-using Localization;
 
 namespace VocabActivity
 {
