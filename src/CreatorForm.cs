@@ -250,6 +250,8 @@ namespace VocabActivity
 					maxAnswerWidth = (int)sizeF.Width;
 				}
 			}
+			// Mono sets the values of an added row after RowsAdded, so the rows are numbered again here.
+			cdata_RowsAdded(cdata, null);
 			graphics.Dispose();
 			// Columns only ever widen to fit the longest entry; they never shrink.
 			if (maxWordWidth > cdata.Columns[1].Width)
