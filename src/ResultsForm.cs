@@ -678,6 +678,8 @@ namespace VocabActivity
         private void resultsTable_SelectionChanged(object sender, EventArgs e)
         {
             if (beingViewedByStudents) return;
+            // Mono raises SelectionChanged with no current row while the window is disposed.
+            if (resultsTable.CurrentRow == null) return;
             foreach (DataGridViewCell cell in ((DataGridView)sender).SelectedCells)
             {
                 cell.Style.SelectionForeColor = SystemColors.HighlightText;
