@@ -99,7 +99,7 @@ namespace VocabActivity.Tests
 			m_Lesson.Start(2, 0, "house", "Haus");
 			TesterForm anna = m_Lesson.Testers[0];
 			Type(Find<DataGridView>(anna, "m_dg").Rows[0].Cells[2], "Haus");
-			Assert.Matches("^[0-1] minutes and [0-9] seconds left$", Find<Label>(anna, "m_lblTimeLeft").Text);
+			Assert.True(PumpUntil(() => Find<Label>(anna, "m_lblTimeLeft").Text == "0 minutes and 1 seconds left", 2));
 
 			Assert.True(PumpUntil(() => m_Lesson.Testers.Length == 0, 10));
 			Assert.True(PumpUntil(() => m_Lesson.Table.Visible, 2));
