@@ -195,9 +195,9 @@ namespace VocabActivity
 			{
 				if (info.Time != new TimeSpan(0L))
 				{
-					// Only the Minutes and Seconds parts are read, so a time of 1:05:30 shows as 5
-					// minutes 30 seconds.
-					minutesUpDown.Value = info.Time.Minutes;
+					// The whole minutes are read, so a time of 1:00:30 shows as 60 minutes 30
+					// seconds.
+					minutesUpDown.Value = (int)info.Time.TotalMinutes;
 					secondsUpDown.Value = info.Time.Seconds;
 					timeLimitRadio.Checked = true;
 				}
@@ -411,17 +411,19 @@ namespace VocabActivity
 				// one minute added.
 				if (secondsUpDown.Value == -1m)
 				{
-					secondsUpDown.Value = 59m;
 					minutesUpDown.Value -= 1m;
+					secondsUpDown.Value = 59m;
 				}
 				if (secondsUpDown.Value == 60m)
 				{
-					secondsUpDown.Value = 0m;
 					minutesUpDown.Value += 1m;
+					secondsUpDown.Value = 0m;
 				}
 			}
 			catch (ArgumentOutOfRangeException)
 			{
+				// Minutes are at their end, so the seconds go back to theirs: 0:00 and 60:59 stay.
+				secondsUpDown.Value = secondsUpDown.Value < 0m ? 0m : 59m;
 			}
 		}
 
@@ -481,7 +483,8 @@ namespace VocabActivity
 			{
 				UseShellExecute = true,
 				WorkingDirectory = Environment.CurrentDirectory,
-				FileName = Environment.SystemDirectory + "\\" + "wordpad.exe"
+				// WordPad is not in the system folder; the shell finds it by name.
+				FileName = "wordpad.exe"
 			}));
 		}
 

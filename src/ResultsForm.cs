@@ -114,7 +114,7 @@ namespace VocabActivity
                 // arrive late. With a 5-minute limit started at 10:00:00, the end point is
                 // 10:05:00.
                 endDateTime = DateTime.Now + test.Time;
-                this.timer = new Timer();
+                this.timer = new Timer(this.components);
                 this.timer.Tick += new EventHandler(this.timer_Tick);
                 this.timer.Interval = 1000;
                 this.timer.Start();
@@ -485,13 +485,15 @@ namespace VocabActivity
             }
 
             e.HasMorePages = false;
+            smplFont.Dispose();
+            bigFont.Dispose();
         }
 
         private void AddLine(string str, Font fnt, ref PointF prntLoc, PrintPageEventArgs e)
         {
             //Determine height of current test row to start the next one
             SizeF theSize = e.Graphics.MeasureString(str, fnt);
-            e.Graphics.DrawString(str, fnt, new SolidBrush(Color.Black), prntLoc);
+            e.Graphics.DrawString(str, fnt, Brushes.Black, prntLoc);
             // Moves down by 1.2 times the measured text height. A 20-unit line therefore advances
             // the position by 24.
             prntLoc = new PointF(prntLoc.X, Convert.ToSingle(prntLoc.Y + theSize.Height * 1.2f));
@@ -562,10 +564,11 @@ namespace VocabActivity
 
             if (dlgSave.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
+                FileStream outStream = null;
                 try
                 {
                     // Actually open the file to write to
-                    FileStream outStream = new FileStream(dlgSave.FileName, FileMode.Create, FileAccess.Write);
+                    outStream = new FileStream(dlgSave.FileName, FileMode.Create, FileAccess.Write);
                     StreamWriter outFile = new StreamWriter(outStream);
 
                     // Add identifiers to the exported file
@@ -629,13 +632,17 @@ namespace VocabActivity
                     outStream.Flush();
 
                     // Close and Dispose are only reached when writing succeeds. Any exception
-                    // skips them and shows the error box instead.
+                    // skips them; the catch closes the file and shows the error box instead.
                     outFile.Close();
                     outFile.Dispose();
                     outStream.Dispose();
                 }
                 catch (Exception)
                 {
+                    if (outStream != null)
+                    {
+                        outStream.Dispose();
+                    }
                     MessageBox.Show(Texts.Localization.GetString(STMStrings.CantCreateResultsFile, Texts.CantCreateResultsFile),
                                     Texts.Localization.GetString(STMStrings.File_Error, Texts.File_Error),
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -744,6 +751,8 @@ namespace VocabActivity
 
         private void toggleCorrectIncorrectToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // Students see their own results only; there is no one to mark for.
+            if (beingViewedByStudents) return;
             markToggle();
         }
 

@@ -275,6 +275,12 @@ namespace VocabActivity
 			}
 
 			UpdateResult();
+
+			// The countdown ends with the window, so no tick reaches it once closed.
+			if(m_tmr1 != null)
+				m_tmr1.Dispose();
+			if(m_tmrProgress != null)
+				m_tmrProgress.Dispose();
 		}
 
 

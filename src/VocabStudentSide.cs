@@ -54,13 +54,19 @@ namespace VocabActivity
 
 		/// <summary>
 		/// Waits for queued invocations before closing the helper so no posted call runs
-		/// afterwards.
+		/// afterwards, and unhooks the handlers so the state manager no longer calls this side.
 		/// </summary>
 		public void Close()
 		{
 			CloseForms();
 			m_iHelper.WaitAll();
 			m_iHelper.Close();
+
+			if (m_stm.Events != null)
+				m_stm.Events.UnhookProperty(States.TestInfo, new STMUserPropertyChanged(EvOnTestInfoChanged));
+
+			if (m_stm.Events != null)
+				m_stm.CommonOperationsInterface.Events.eventUserObjectReceived -= new STMUserObjectReceived(evOnUserObjectReceived);
 		}
 
 		public void CloseForms()
@@ -140,9 +146,11 @@ namespace VocabActivity
 					m_frmTester	 = new TesterForm();
 					m_frmTester.FormClosed += new System.Windows.Forms.FormClosedEventHandler(EvTesterClosed);
 					m_frmTester.SetTestInfo(testInfo);
-					// The window is shown with a new, never-displayed form as its owner.
+					// The window is shown with a new, never-displayed form as its owner, which goes
+					// with the window.
 					System.Windows.Forms.Form f = new System.Windows.Forms.Form();
 					f.BringToFront();
+					m_frmTester.Disposed += delegate { f.Dispose(); };
 					m_frmTester.Show(f);
 				}
 			}
@@ -165,8 +173,8 @@ namespace VocabActivity
 		}
 		
 		/// <summary>
-		/// Sends the answers back to the test creator once per window, then drops the form
-		/// reference. It returns early without sending if the classroom or this user cannot be
+		/// Drops the form reference, then sends the answers back to the test creator once per
+		/// window. It returns early without sending if the classroom or this user cannot be
 		/// found.
 		/// </summary>
 		private void EvTesterClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
@@ -175,6 +183,7 @@ namespace VocabActivity
 				return;
 
 			TestResult tr		= m_frmTester.GetTestResult();
+			m_frmTester			= null;
 
 			IClassRoom cr		= m_stm.GetClassRoomInterface(m_CurrentClassRoom.Name);
 			if(cr == null)
@@ -188,8 +197,6 @@ namespace VocabActivity
 				return;
 
 			tr.StudentName		= cu.StateListInterface.GetProperty(States.Name) as string;
-
-			m_frmTester			= null; 	//just in case
 
 			m_stm.CommonOperationsInterface.SendObject(m_CurrentClassRoom, m_CurrentUser, tr);
 		

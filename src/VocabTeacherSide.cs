@@ -63,7 +63,7 @@ namespace VocabActivity
                 TestResult result = o as TestResult;
                 // Sessions are looked up by a TestSession built from the test id alone, so IndexOf
                 // depends on TestSession equality comparing ids.
-                int j = list.IndexOf(new TestSession(result.Id));
+                int j = result == null ? -1 : list.IndexOf(new TestSession(result.Id));
                 if (result != null && j != -1)
                 {
                     TestSession v = list[j];

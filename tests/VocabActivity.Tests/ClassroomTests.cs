@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using STM.Objects;
 using VocabActivity.Common;
@@ -47,6 +48,16 @@ namespace VocabActivity.Tests
 				Assert.Equal(new[] { "2", "dog", "" }, Row(grid, 1));
 			}
 			Assert.Equal("0 of 2 students finished", Find<Label>(m_Lesson.Results, "lblWaiter").Text);
+		}
+
+		[Fact]
+		public void ClosedStudentSideOpensNoTestWindow()
+		{
+			m_Lesson.Students[0].Close();
+
+			m_Lesson.Start(0, 0, "house", "Haus");
+
+			Assert.Single(m_Lesson.Testers);
 		}
 
 		[Fact]
@@ -98,10 +109,12 @@ namespace VocabActivity.Tests
 		{
 			m_Lesson.Start(2, 0, "house", "Haus");
 			TesterForm anna = m_Lesson.Testers[0];
+			Timer countdown = (Timer)typeof(TesterForm).GetField("m_tmr1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(anna);
 			Type(Find<DataGridView>(anna, "m_dg").Rows[0].Cells[2], "Haus");
 			Assert.True(PumpUntil(() => Find<Label>(anna, "m_lblTimeLeft").Text == "0 minutes and 1 seconds left", 2));
 
 			Assert.True(PumpUntil(() => m_Lesson.Testers.Length == 0, 10));
+			Assert.False(countdown.Enabled);
 			Assert.True(PumpUntil(() => m_Lesson.Table.Visible, 2));
 			Assert.Equal(new[] { "Anna", "house", "Haus", "Haus" }, Row(m_Lesson.Table, 0));
 			Assert.Equal(new[] { "Ben", "house", "", "Haus" }, Row(m_Lesson.Table, 2));
@@ -153,6 +166,11 @@ namespace VocabActivity.Tests
 			Assert.Equal(new[] { "2 out of 2", "dog", "Katze", "Hund" }, Row(anna, 1));
 			Assert.Equal(Colors.LightGreen, anna.Rows[1].Cells[2].Style.BackColor);
 			Assert.Equal(3, Find<DataGridView>(StudentResults("Ben"), "resultsTable").Rows.Count);
+
+			// A student can't mark his own words.
+			anna.CurrentCell = anna[0, 1];
+			anna.ContextMenuStrip.Items[0].PerformClick();
+			Assert.Equal(Colors.LightGreen, anna.Rows[1].Cells[2].Style.BackColor);
 		}
 
 		[Fact]

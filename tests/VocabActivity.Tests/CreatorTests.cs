@@ -54,6 +54,19 @@ namespace VocabActivity.Tests
 		}
 
 		[Fact]
+		public void AnExerciseOfAnHourAndMoreShowsItsWholeTimeLimit()
+		{
+			TestInfo test = new TestInfo(1);
+			test.Time = new TimeSpan(1, 0, 30);
+
+			m_Creator.SetTestInfo(test);
+
+			Assert.True(Find<RadioButton>(m_Creator, "timeLimitRadio").Checked);
+			Assert.Equal(60, Find<NumericUpDown>(m_Creator, "minutesUpDown").Value);
+			Assert.Equal(30, Find<NumericUpDown>(m_Creator, "secondsUpDown").Value);
+		}
+
+		[Fact]
 		public void PasteAppendsWordsAndKeepsTheRestThenSwapAndClear()
 		{
 			Find<TextBox>(m_Creator, "nameTextBox").Text = "Animals";
