@@ -18,7 +18,7 @@ namespace VocabActivity
 	{
 		TestInfo m_Info;
 		
-		Timer m_tmr1;
+		Timer m_tmrCountdown;
 		Timer m_tmrProgress;
 		
 		DateTime m_startTime;
@@ -46,11 +46,11 @@ namespace VocabActivity
 			m_pnlProgress.Visible = false;
 			m_btnOK.Visible = true;
 
-			m_tmr1 = null;
+			m_tmrCountdown = null;
 			m_tmrProgress = null;
 			m_result = null;
 
-			// MaxValue marks "countdown not started"; EvTemporizerTick ignores ticks until
+			// MaxValue marks "countdown not started"; EvCountdownTick ignores ticks until
 			// EvOnShown sets a real start time.
 			m_startTime = DateTime.MaxValue;
 
@@ -171,7 +171,7 @@ namespace VocabActivity
 		/// Blinks the progress bar between red and grey every tick, stopping on a red tick once
 		/// more than 5 seconds have passed since the start.
 		/// </summary>
-		private void EvMyTimerTick(object sender, System.EventArgs ea)
+		private void EvProgressTimerTick(object sender, System.EventArgs ea)
 		{
 			if(m_pnlProgress.BackColor.Equals(Colors.Red))
 			{
@@ -226,7 +226,7 @@ namespace VocabActivity
 				m_lblTimeLeft.Text			= String.Format(Localization.GetString(STRID.strTest_Countdown), (int)ts.TotalMinutes, ts.Seconds);
 		}
 
-  		private void EvTemporizerTick(object sender, System.EventArgs e)
+  		private void EvCountdownTick(object sender, System.EventArgs e)
 		{
 			if(IsDisposed)
 				return;
@@ -256,7 +256,7 @@ namespace VocabActivity
 
 		}
 
-		private void OnBtnOKKeyPress(object sender, KeyPressEventArgs e)
+		private void OnInstructionsKeyPress(object sender, KeyPressEventArgs e)
 		{
 			e.Handled = true;
 
@@ -277,8 +277,8 @@ namespace VocabActivity
 			UpdateResult();
 
 			// The countdown ends with the window, so no tick reaches it once closed.
-			if(m_tmr1 != null)
-				m_tmr1.Dispose();
+			if(m_tmrCountdown != null)
+				m_tmrCountdown.Dispose();
 			if(m_tmrProgress != null)
 				m_tmrProgress.Dispose();
 		}
@@ -295,17 +295,17 @@ namespace VocabActivity
 
 			if(m_Info.Time != new TimeSpan(0))
 			{
-				m_tmr1				= new Timer();
-				m_tmr1.Tick			+= new EventHandler(EvTemporizerTick);
-                m_tmr1.Interval		= 100;
+				m_tmrCountdown				= new Timer();
+				m_tmrCountdown.Tick			+= new EventHandler(EvCountdownTick);
+                m_tmrCountdown.Interval		= 100;
 				m_startTime			= DateTime.Now;
 				m_endTime			= m_startTime + m_Info.Time;
 
 				m_tmrProgress		= new Timer();
 				m_tmrProgress.Interval	= 500;
-				m_tmrProgress.Tick	+= new EventHandler(EvMyTimerTick);
+				m_tmrProgress.Tick	+= new EventHandler(EvProgressTimerTick);
 
-				m_tmr1.Start();
+				m_tmrCountdown.Start();
 				m_tmrProgress.Start();
 
 				// Draws the bar full at the start, as 1 of 1.
@@ -321,9 +321,9 @@ namespace VocabActivity
 				m_btnOK.Visible		= true;
 				m_lblTimeLeft.Visible = false;
 
-				if(m_tmr1 != null)
-					m_tmr1.Dispose();
-				m_tmr1					= null;
+				if(m_tmrCountdown != null)
+					m_tmrCountdown.Dispose();
+				m_tmrCountdown					= null;
 			}
 
 		}
@@ -338,10 +338,10 @@ namespace VocabActivity
 		}
 
 		/// <summary>
-		/// Wired to CellEndEdit. Answers are trimmed in place, and a longer answer widens its
+		/// Answers are trimmed in place, and a longer answer widens its
 		/// column and the form by the difference.
 		/// </summary>
-		private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
+		private void OnCellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
 			if(e.RowIndex == m_dg.Rows.Count-1)
 			{
@@ -479,7 +479,7 @@ namespace VocabActivity
             this.m_dg.RowHeadersVisible = false;
             this.m_dg.Size = new System.Drawing.Size(692, 838);
             this.m_dg.TabIndex = 7;
-            this.m_dg.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCellValueChanged);
+            this.m_dg.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.OnCellEndEdit);
             this.m_dg.CellEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.m_dg_CellEnter);
             // 
             // dgIdColumn
@@ -526,7 +526,7 @@ namespace VocabActivity
             this.m_tbInstructions.ReadOnly = true;
             this.m_tbInstructions.Size = new System.Drawing.Size(450, 802);
             this.m_tbInstructions.TabIndex = 5;
-            this.m_tbInstructions.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnBtnOKKeyPress);
+            this.m_tbInstructions.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.OnInstructionsKeyPress);
             // 
             // m_lblInstructions
             // 

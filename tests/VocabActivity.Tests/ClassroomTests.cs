@@ -109,7 +109,7 @@ namespace VocabActivity.Tests
 		{
 			m_Lesson.Start(2, 0, "house", "Haus");
 			TesterForm anna = m_Lesson.Testers[0];
-			Timer countdown = (Timer)typeof(TesterForm).GetField("m_tmr1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(anna);
+			Timer countdown = (Timer)typeof(TesterForm).GetField("m_tmrCountdown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(anna);
 			Type(Find<DataGridView>(anna, "m_dg").Rows[0].Cells[2], "Haus");
 			Assert.True(PumpUntil(() => Find<Label>(anna, "m_lblTimeLeft").Text == "0 minutes and 1 seconds left", 2));
 
