@@ -73,7 +73,7 @@ namespace VocabActivity
 		/// This hides Form.Close so it can be called from any thread; off the UI thread the close
 		/// is posted rather than run.
 		/// </summary>
-		public void Close()
+		public new void Close()
 		{
 			if (InvokeRequired)
 			{
@@ -126,7 +126,7 @@ namespace VocabActivity
 			}
 			else
 			{
-				testInfo.Time = new TimeSpan(0L);
+				testInfo.Time = TimeSpan.Zero;
 			}
 			if (randomRadio.Checked)
 			{
@@ -175,7 +175,7 @@ namespace VocabActivity
 		{
 			if (InvokeRequired)
 			{
-				BeginInvoke(new ShowTestInfoInvoker(ShowTestInfo), new object[2] { info, replaceRows });
+				BeginInvoke(new ShowTestInfoInvoker(ShowTestInfo), new object[] { info, replaceRows });
 				return;
 			}
 			if (info == null)
@@ -193,7 +193,7 @@ namespace VocabActivity
 			// TimeSpan.MinValue leaves the time-limit radios as they are; zero means no limit.
 			if (info.Time != TimeSpan.MinValue)
 			{
-				if (info.Time != new TimeSpan(0L))
+				if (info.Time != TimeSpan.Zero)
 				{
 					// The whole minutes are read, so a time of 1:00:30 shows as 60 minutes 30
 					// seconds.
@@ -336,7 +336,7 @@ namespace VocabActivity
 			SizeF sizeF;
 			if (dataGridViewCell.Value == null)
 			{
-				sizeF = new SizeF(0f, 0f);
+				sizeF = SizeF.Empty;
 			}
 			else
 			{

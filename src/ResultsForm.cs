@@ -108,7 +108,7 @@ namespace VocabActivity
 
             // A zero Time means no time limit: no timer is created, and TickMethod shows only the
             // finished count.
-            if (((test != null) && (test.Time != new TimeSpan(0L))))
+            if (test != null && test.Time != TimeSpan.Zero)
             {
                 // This is an absolute end point, so the countdown stays correct even when ticks
                 // arrive late. With a 5-minute limit started at 10:00:00, the end point is
@@ -407,14 +407,14 @@ namespace VocabActivity
             // it.
             if (this.IsDisposed) return;
             //Stop checking the timer if it doesn't exist
-            if (m_Test.Time != new TimeSpan(0L))
+            if (m_Test.Time != TimeSpan.Zero)
             {
                 TimeSpan remaining = endDateTime - DateTime.Now;
                 // Clamped at zero so the label never shows a negative time. The timer stops once
                 // the end point has passed.
-                if (remaining < new TimeSpan(0L))
+                if (remaining < TimeSpan.Zero)
                 {
-                    remaining = new TimeSpan(0L);
+                    remaining = TimeSpan.Zero;
                     timer.Stop();
                 }
                 // Minutes are the whole total, so 90 seconds left shows as 1 minute and 30
@@ -496,7 +496,7 @@ namespace VocabActivity
             e.Graphics.DrawString(str, fnt, Brushes.Black, prntLoc);
             // Moves down by 1.2 times the measured text height. A 20-unit line therefore advances
             // the position by 24.
-            prntLoc = new PointF(prntLoc.X, Convert.ToSingle(prntLoc.Y + theSize.Height * 1.2f));
+            prntLoc = new PointF(prntLoc.X, prntLoc.Y + theSize.Height * 1.2f);
         }
 
         private void btnShowToStudents_Click(object sender, EventArgs e)
@@ -763,7 +763,7 @@ namespace VocabActivity
         private void markToggle()
         {
             //Find the student being asked and toggle their result
-            int student = (int)Math.Floor((double)(resultsTable.CurrentRow.Index + 1) / (wordsToAdd + 1));
+            int student = (resultsTable.CurrentRow.Index + 1) / (wordsToAdd + 1);
             int result_spot = (resultsTable.CurrentRow.Index + 1) % (wordsToAdd + 1) - 1;
 
             // Looks the submission up by sender through studentList, so it relies on studentList

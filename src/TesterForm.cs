@@ -60,7 +60,7 @@ namespace VocabActivity
 		/// Hides Form.Close so it can be called from any thread; off the UI thread it re-posts
 		/// itself and returns without waiting.
 		/// </summary>
-		public void Close()
+		public new void Close()
 		{
 			if(InvokeRequired)
 			{
@@ -210,7 +210,7 @@ namespace VocabActivity
 				return;
 
 			// A zero test time means no countdown, so the bar and label are left alone.
-			if(m_Info.Time == new TimeSpan(0))
+			if(m_Info.Time == TimeSpan.Zero)
 				return;
 
 			//change progress bar width
@@ -293,7 +293,7 @@ namespace VocabActivity
 
 			this.BringToFront();
 
-			if(m_Info.Time != new TimeSpan(0))
+			if(m_Info.Time != TimeSpan.Zero)
 			{
 				m_tmrCountdown				= new Timer();
 				m_tmrCountdown.Tick			+= new EventHandler(EvCountdownTick);
@@ -615,9 +615,9 @@ namespace VocabActivity
             DataGridViewCellStyle cs = new DataGridViewCellStyle();
             cs.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             cs.BackColor = System.Drawing.SystemColors.Window;
-            cs.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            cs.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             cs.ForeColor = System.Drawing.Color.Black;
-            cs.SelectionBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(176)))), ((int)(((byte)(216)))), ((int)(((byte)(255)))));
+            cs.SelectionBackColor = System.Drawing.Color.FromArgb(176, 216, 255);
             cs.SelectionForeColor = System.Drawing.Color.Black;
             cs.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
             m_dg.DefaultCellStyle = cs;

@@ -103,7 +103,7 @@ namespace VocabActivity
             v.classRoom = c;
             v.item = i;
             v.testResult = new Dictionary<IUser, TestResult>();
-            v.resultForm = new VocabActivity.ResultsForm(info, false);
+            v.resultForm = new ResultsForm(info, false);
 
             if (i is IUserListOwner)
             {
@@ -266,7 +266,7 @@ namespace VocabActivity
             {
                 // A session matches only when both its classroom and its item equal the ones
                 // given.
-                if (((IItem)list[f].classRoom).Equals(c) && list[f].item.Equals(i))
+                if (list[f].classRoom.Equals(c) && list[f].item.Equals(i))
                 {
                     j = f;
                     break;
@@ -297,7 +297,7 @@ namespace VocabActivity
             int j = -1;
             for (int f = 0; f < list.Count; f++)
             {
-                if (((IItem)list[f].classRoom).Equals(c) && list[f].item.Equals(i))
+                if (list[f].classRoom.Equals(c) && list[f].item.Equals(i))
                 {
                     j = f;
                     break;
