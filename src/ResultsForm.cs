@@ -25,9 +25,9 @@ namespace VocabActivity
         public delegate void delegateAddTestResult(IUser a_pFrom, TestResult result);
 
         private TestInfo m_Test;
-        private ResultsForm.ShowToStudentsHandler delShow;
-        private ResultsForm.EndTestHandler delEndTest;
-        private ResultsForm.EndActivityHandler delEndActivity;
+        public event ShowToStudentsHandler ShowToStudents;
+        public event EndTestHandler EndTest;
+        public event EndActivityHandler EndActivity;
 
         private List<ResultForTable> results = new List<ResultForTable>();
         private List<IUser> studentList = new List<IUser>();
@@ -120,95 +120,6 @@ namespace VocabActivity
                 this.timer.Start();
             }
             DisableTable();
-        }
-
-        /// <summary>
-        /// Custom accessors add and remove handlers without a lock: each pass builds the combined
-        /// delegate from a snapshot and keeps it only if the field still holds that snapshot,
-        /// otherwise it retries.
-        /// </summary>
-        public event ResultsForm.ShowToStudentsHandler ShowToStudents
-        {
-            add
-            {
-                ResultsForm.ShowToStudentsHandler delShowToStudents = this.delShow;
-                ResultsForm.ShowToStudentsHandler delCombined;
-                do
-                {
-                    delCombined = delShowToStudents;
-                    ResultsForm.ShowToStudentsHandler delNew = (ResultsForm.ShowToStudentsHandler)Delegate.Combine(delCombined, value);
-                    delShowToStudents = System.Threading.Interlocked.CompareExchange(ref this.delShow, delNew, delCombined);
-                }
-                while ((object)delShowToStudents != (object)delCombined);
-            }
-            remove
-            {
-                ResultsForm.ShowToStudentsHandler delShowToStudents = this.delShow;
-                ResultsForm.ShowToStudentsHandler delCombined;
-                do
-                {
-                    delCombined = delShowToStudents;
-                    ResultsForm.ShowToStudentsHandler delNew = (ResultsForm.ShowToStudentsHandler)Delegate.Remove(delCombined, value);
-                    delShowToStudents = System.Threading.Interlocked.CompareExchange(ref this.delShow, delNew, delCombined);
-                }
-                while ((object)delShowToStudents != (object)delCombined);
-            }
-        }
-
-        public event ResultsForm.EndTestHandler EndTest
-        {
-            add
-            {
-                ResultsForm.EndTestHandler delEndTest = this.delEndTest;
-                ResultsForm.EndTestHandler delCombined;
-                do
-                {
-                    delCombined = delEndTest;
-                    ResultsForm.EndTestHandler delNew = (ResultsForm.EndTestHandler)Delegate.Combine(delCombined, value);
-                    delEndTest = System.Threading.Interlocked.CompareExchange(ref this.delEndTest, delNew, delCombined);
-                }
-                while ((object)delEndTest != (object)delCombined);
-            }
-            remove
-            {
-                ResultsForm.EndTestHandler delEndTest = this.delEndTest;
-                ResultsForm.EndTestHandler delCombined;
-                do
-                {
-                    delCombined = delEndTest;
-                    ResultsForm.EndTestHandler delNew = (ResultsForm.EndTestHandler)Delegate.Remove(delCombined, value);
-                    delEndTest = System.Threading.Interlocked.CompareExchange(ref this.delEndTest, delNew, delCombined);
-                }
-                while ((object)delEndTest != (object)delCombined);
-            }
-        }
-
-        public event ResultsForm.EndActivityHandler EndActivity
-        {
-            add
-            {
-                ResultsForm.EndActivityHandler delEndActivity = this.delEndActivity;
-                ResultsForm.EndActivityHandler delCombined;
-                do
-                {
-                    delCombined = delEndActivity;
-                    ResultsForm.EndActivityHandler delNew = (ResultsForm.EndActivityHandler)Delegate.Combine(delCombined, value);
-                    delEndActivity = System.Threading.Interlocked.CompareExchange(ref this.delEndActivity, delNew, delCombined);
-                }
-                while ((object)delEndActivity != (object)delCombined);
-            }
-            remove
-            {
-                ResultsForm.EndActivityHandler delEndActivity = this.delEndActivity;
-                ResultsForm.EndActivityHandler delCombined;
-                do
-                {
-                    delCombined = delEndActivity;
-                    ResultsForm.EndActivityHandler delNew = (ResultsForm.EndActivityHandler)Delegate.Remove(delCombined, value);
-                    delEndActivity = System.Threading.Interlocked.CompareExchange(ref this.delEndActivity, delNew, delCombined);
-                }
-                while ((object)delEndActivity != (object)delCombined);
-            }
         }
 
         delegate void delClose();
@@ -501,9 +412,9 @@ namespace VocabActivity
 
         private void btnShowToStudents_Click(object sender, EventArgs e)
         {
-            if (delShow != null)
+            if (ShowToStudents != null)
             {
-                delShow(m_Test);
+                ShowToStudents(m_Test);
             }
         }
 
@@ -517,14 +428,14 @@ namespace VocabActivity
         /// </summary>
         private void btnEndTest_Click(object sender, EventArgs e)
         {
-            if (delEndTest != null)
+            if (EndTest != null)
             {
-                delEndTest(m_Test);
+                EndTest(m_Test);
             }
 
-            if (delEndActivity != null)
+            if (EndActivity != null)
             {
-                delEndActivity(m_Test);
+                EndActivity(m_Test);
             }
 
             // display results in table
@@ -540,9 +451,9 @@ namespace VocabActivity
         {
             // The form is closed first, then handlers are told that the activity ended.
             Close();
-            if (delEndActivity != null)
+            if (EndActivity != null)
             {
-                delEndActivity(m_Test);
+                EndActivity(m_Test);
             }
         }
 
