@@ -142,20 +142,20 @@ namespace VocabActivity
             get { return studentCount; }
             set
             {
-                TeacherStudentCount(value);
+                SetStudentCount(value);
             }
         }
 
-        delegate void delTeacherStudentCount(int c);
+        delegate void delSetStudentCount(int c);
         /// <summary>
         /// The student count can be set from another thread, so the update is posted to the UI
         /// thread before the label changes.
         /// </summary>
-        private void TeacherStudentCount(int c)
+        private void SetStudentCount(int c)
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new delTeacherStudentCount(TeacherStudentCount), new object[] { c });
+                this.BeginInvoke(new delSetStudentCount(SetStudentCount), new object[] { c });
                 return;
             }
             studentCount = c;
@@ -262,17 +262,17 @@ namespace VocabActivity
 
             // The first word row carries the student name, and the second carries the score text,
             // for example "7 out of 10".
-            ParseResult(result.StudentName, result.Words[0].Vocab, result.Words[0].Answer,
+            AddWordRow(result.StudentName, result.Words[0].Vocab, result.Words[0].Answer,
                         Texts.StitchAnswers(result.Words[0].Answers), correct[0]);
 
             if (result.Words.Count > 1)
-                ParseResult(
+                AddWordRow(
                     score + Texts.OutOf + result.Words.Count,
                     result.Words[1].Vocab, result.Words[1].Answer,
                     Texts.StitchAnswers(result.Words[1].Answers), correct[1]);
 
             for (int i = 2; i < result.Words.Count; i++)
-                ParseResult(string.Empty, result.Words[i].Vocab, result.Words[i].Answer, Texts.StitchAnswers(result.Words[i].Answers), correct[i]);
+                AddWordRow(string.Empty, result.Words[i].Vocab, result.Words[i].Answer, Texts.StitchAnswers(result.Words[i].Answers), correct[i]);
 
             // Blank separator row. The blank-row checks and the index maths in markToggle rely on
             // it being exactly one row.
@@ -346,7 +346,7 @@ namespace VocabActivity
         /// Adds one word row. Only the answer column (cell 2) is coloured, and other code reads
         /// that colour back as the row's correct or incorrect state.
         /// </summary>
-        private void ParseResult(string name, string title, string answer, string targets, bool hit)
+        private void AddWordRow(string name, string title, string answer, string targets, bool hit)
         {
             int addedrow = resultsTable.Rows.Add(new object[] { name, title, answer, targets });
             if (hit)
@@ -679,28 +679,28 @@ namespace VocabActivity
 
             // Looks the submission up by sender through studentList, so it relies on studentList
             // being in the same order as the row blocks.
-            ResultForTable srp = results.Find(delegate(ResultForTable r) { return r.from == studentList[student]; });
+            ResultForTable studentResult = results.Find(delegate(ResultForTable r) { return r.from == studentList[student]; });
 
             //Toggle the marked version
-            srp.res.Words[result_spot].TeacherMarked = !srp.res.Words[result_spot].TeacherMarked;
+            studentResult.res.Words[result_spot].TeacherMarked = !studentResult.res.Words[result_spot].TeacherMarked;
 
             //Alter the visuals
             if (resultsTable.CurrentRow.Cells[2].Style.BackColor == Colors.LightGreen)
             {
                 resultsTable.CurrentRow.Cells[2].Style.BackColor = Colors.LightRed;
                 resultsTable.CurrentRow.Cells[2].Style.SelectionBackColor = Colors.LightRed;
-                srp.score--;
+                studentResult.score--;
             }
             else
             {
                 resultsTable.CurrentRow.Cells[2].Style.BackColor = Colors.LightGreen;
                 resultsTable.CurrentRow.Cells[2].Style.SelectionBackColor = Colors.LightGreen;
-                srp.score++;
+                studentResult.score++;
             }
 
             // Writes to the second row of the block, the score row. For row 6 with word 2, that is
             // 6 - 2 + 1 = 5.
-            resultsTable.Rows[resultsTable.CurrentRow.Index - result_spot + 1].Cells[0].Value = srp.score.ToString() + Texts.OutOf + srp.res.Words.Count.ToString();
+            resultsTable.Rows[resultsTable.CurrentRow.Index - result_spot + 1].Cells[0].Value = studentResult.score.ToString() + Texts.OutOf + studentResult.res.Words.Count.ToString();
             marksChange();
         }
 
