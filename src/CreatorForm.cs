@@ -45,7 +45,7 @@ namespace VocabActivity
 		private RadioButton timeLimitRadio;
 		private Button saveButton;
 		private Button okButton;
-		private DataGridView cdata;
+		private DataGridView wordsGrid;
 		private Button startButton;
 		private DataGridViewTextBoxColumn numberColumn;
 		private DataGridViewTextBoxColumn wordColumn;
@@ -63,8 +63,8 @@ namespace VocabActivity
 		public CreatorForm()
 		{
 			InitializeComponent();
-			cdata.ContextMenuStrip = new ContextMenuStrip();
-			cdata.ContextMenuStrip.Items.Add(Localization.GetString(TextIds.ClipboardPaste, "Clipboard paste"), null, 
+			wordsGrid.ContextMenuStrip = new ContextMenuStrip();
+			wordsGrid.ContextMenuStrip.Items.Add(Localization.GetString(TextIds.ClipboardPaste, "Clipboard paste"), null, 
 				PasteClipboard);
 			Test = new TestInfo(NextTestId++);
 		}
@@ -137,14 +137,14 @@ namespace VocabActivity
 				testInfo.Random = 0;
 			}
 			testInfo.Words = new List<TestEntry>();
-			foreach (DataGridViewRow row in cdata.Rows)
+			foreach (DataGridViewRow row in wordsGrid.Rows)
 			{
 				TestEntry testEntry = new TestEntry();
 				// The grid's trailing new row and rows missing a word or translation have null
 				// cells and are skipped.
 				if (row.Cells.Count == 3 && row.Cells[1].Value != null && row.Cells[2].Value != null)
 				{
-					// The number column is filled by cdata_RowsAdded, so this parse relies on that
+					// The number column is filled by wordsGrid_RowsAdded, so this parse relies on that
 					// numbering having run for every row.
 					testEntry.id = int.Parse(row.Cells[0].Value.ToString());
 					testEntry.Vocab = row.Cells[1].Value.ToString();
@@ -220,7 +220,7 @@ namespace VocabActivity
 			int maxAnswerWidth = 0;
 			if (replaceRows)
 			{
-				cdata.Rows.Clear();
+				wordsGrid.Rows.Clear();
 			}
 			foreach (TestEntry word in info.Words)
 			{
@@ -236,38 +236,38 @@ namespace VocabActivity
 						text = text + "," + word.Answers[i];
 					}
 				}
-				// The number cell is left blank because cdata_RowsAdded renumbers every row as
+				// The number cell is left blank because wordsGrid_RowsAdded renumbers every row as
 				// soon as rows are added.
-				cdata.Rows.Add(string.Empty, word.Vocab, text);
-				SizeF sizeF = graphics.MeasureString(word.Vocab, cdata.Font);
+				wordsGrid.Rows.Add(string.Empty, word.Vocab, text);
+				SizeF sizeF = graphics.MeasureString(word.Vocab, wordsGrid.Font);
 				if ((int)sizeF.Width > maxWordWidth)
 				{
 					maxWordWidth = (int)sizeF.Width;
 				}
-				sizeF = graphics.MeasureString(text, cdata.Font);
+				sizeF = graphics.MeasureString(text, wordsGrid.Font);
 				if ((int)sizeF.Width > maxAnswerWidth)
 				{
 					maxAnswerWidth = (int)sizeF.Width;
 				}
 			}
 			// Mono sets the values of an added row after RowsAdded, so the rows are numbered again here.
-			cdata_RowsAdded(cdata, null);
+			wordsGrid_RowsAdded(wordsGrid, null);
 			graphics.Dispose();
 			// Columns only ever widen to fit the longest entry; they never shrink.
-			if (maxWordWidth > cdata.Columns[1].Width)
+			if (maxWordWidth > wordsGrid.Columns[1].Width)
 			{
-				WidenColumn(cdata.Columns[1], maxWordWidth - cdata.Columns[1].Width);
+				WidenColumn(wordsGrid.Columns[1], maxWordWidth - wordsGrid.Columns[1].Width);
 			}
-			if (maxAnswerWidth > cdata.Columns[2].Width)
+			if (maxAnswerWidth > wordsGrid.Columns[2].Width)
 			{
-				WidenColumn(cdata.Columns[2], maxAnswerWidth - cdata.Columns[2].Width);
+				WidenColumn(wordsGrid.Columns[2], maxAnswerWidth - wordsGrid.Columns[2].Width);
 			}
 			// The passed object becomes Test, so the caller's instance is what later Save or Start
 			// replace.
 			Test = info;
 		}
 
-		private void CheckBoxTimer(object sender, EventArgs e)
+		private void TimeLimitCheckedChanged(object sender, EventArgs e)
 		{
 			minutesUpDown.Enabled = timeLimitRadio.Checked;
 			secondsUpDown.Enabled = timeLimitRadio.Checked;
@@ -310,7 +310,7 @@ namespace VocabActivity
 		{
 			// Rows added before the form is shown are numbered here by calling the RowsAdded
 			// handler by hand.
-			cdata_RowsAdded(cdata, new DataGridViewRowsAddedEventArgs(0, 0));
+			wordsGrid_RowsAdded(wordsGrid, new DataGridViewRowsAddedEventArgs(0, 0));
 			BringToFront();
 		}
 
@@ -329,9 +329,9 @@ namespace VocabActivity
 			}
 		}
 
-		private void cdata_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+		private void wordsGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
-			DataGridViewCell dataGridViewCell = cdata.Rows[e.RowIndex].Cells[e.ColumnIndex];
+			DataGridViewCell dataGridViewCell = wordsGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
 			Graphics graphics = CreateGraphics();
 			SizeF sizeF;
 			if (dataGridViewCell.Value == null)
@@ -340,12 +340,12 @@ namespace VocabActivity
 			}
 			else
 			{
-				sizeF = graphics.MeasureString(dataGridViewCell.Value.ToString(), cdata.Font);
+				sizeF = graphics.MeasureString(dataGridViewCell.Value.ToString(), wordsGrid.Font);
 			}
 			graphics.Dispose();
-			if (cdata.Columns[dataGridViewCell.ColumnIndex].Width < (int)sizeF.Width)
+			if (wordsGrid.Columns[dataGridViewCell.ColumnIndex].Width < (int)sizeF.Width)
 			{
-				WidenColumn(cdata.Columns[dataGridViewCell.ColumnIndex], (int)sizeF.Width - cdata.Columns[dataGridViewCell.ColumnIndex].Width);
+				WidenColumn(wordsGrid.Columns[dataGridViewCell.ColumnIndex], (int)sizeF.Width - wordsGrid.Columns[dataGridViewCell.ColumnIndex].Width);
 			}
 		}
 
@@ -357,13 +357,13 @@ namespace VocabActivity
 			column.Width += extra;
 		}
 
-		private void cdata_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)
+		private void wordsGrid_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)
 		{
 			// Every row is renumbered from 1, not just the added range, so numbers stay
 			// consecutive after any insert.
-			for (int i = 0; i < cdata.RowCount; i++)
+			for (int i = 0; i < wordsGrid.RowCount; i++)
 			{
-				cdata.Rows[i].Cells[0].Value = (i + 1).ToString();
+				wordsGrid.Rows[i].Cells[0].Value = (i + 1).ToString();
 			}
 		}
 
@@ -396,7 +396,7 @@ namespace VocabActivity
 			dataGridViewCellStyle.SelectionBackColor = Color.FromArgb(176, 216, 255);
 			dataGridViewCellStyle.SelectionForeColor = Color.Black;
 			dataGridViewCellStyle.WrapMode = DataGridViewTriState.False;
-			cdata.DefaultCellStyle = dataGridViewCellStyle;
+			wordsGrid.DefaultCellStyle = dataGridViewCellStyle;
 		}
 
 		private void SecondsValueChanged(object sender, EventArgs e)
@@ -429,21 +429,21 @@ namespace VocabActivity
 
 		private void ClearClick(object sender, EventArgs e)
 		{
-			cdata.Rows.Clear();
+			wordsGrid.Rows.Clear();
 		}
 
 		private void SwapClick(object sender, EventArgs e)
 		{
 			// The grid's trailing new row is swapped too; its cells are both null.
-			for (int i = 0; i < cdata.Rows.Count; i++)
+			for (int i = 0; i < wordsGrid.Rows.Count; i++)
 			{
-				object value = cdata.Rows[i].Cells[1].Value;
-				cdata.Rows[i].Cells[1].Value = cdata.Rows[i].Cells[2].Value;
-				cdata.Rows[i].Cells[2].Value = value;
+				object value = wordsGrid.Rows[i].Cells[1].Value;
+				wordsGrid.Rows[i].Cells[1].Value = wordsGrid.Rows[i].Cells[2].Value;
+				wordsGrid.Rows[i].Cells[2].Value = value;
 			}
 		}
 
-		private void cdata_CellEnter(object sender, DataGridViewCellEventArgs e)
+		private void wordsGrid_CellEnter(object sender, DataGridViewCellEventArgs e)
 		{
 			// The number column is read-only, so focus entering it is moved to the word cell of
 			// the same row.
@@ -451,7 +451,7 @@ namespace VocabActivity
 			{
 				// BeginInvoke defers the change because setting CurrentCell inside CellEnter is
 				// not allowed while the grid is still changing cells.
-				BeginInvoke(new SetCurrentCellInvoker(SetCurrentCell), cdata.Rows[e.RowIndex].Cells[1]);
+				BeginInvoke(new SetCurrentCellInvoker(SetCurrentCell), wordsGrid.Rows[e.RowIndex].Cells[1]);
 			}
 		}
 
@@ -460,7 +460,7 @@ namespace VocabActivity
 			try
 			{
 				// Failures from setting the cell after the grid has changed are ignored.
-				cdata.CurrentCell = cell;
+				wordsGrid.CurrentCell = cell;
 			}
 			catch (Exception)
 			{
@@ -509,7 +509,7 @@ namespace VocabActivity
 			wordPadButton = new Button();
 			swapButton = new Button();
 			clearButton = new Button();
-			cdata = new DataGridView();
+			wordsGrid = new DataGridView();
 			numberColumn = new DataGridViewTextBoxColumn();
 			wordColumn = new DataGridViewTextBoxColumn();
 			translationColumn = new DataGridViewTextBoxColumn();
@@ -530,7 +530,7 @@ namespace VocabActivity
 			okButton = new Button();
 			startButton = new Button();
 			infoGroupBox.SuspendLayout();
-			((ISupportInitialize)cdata).BeginInit();
+			((ISupportInitialize)wordsGrid).BeginInit();
 			optionsGroupBox.SuspendLayout();
 			orderPanel.SuspendLayout();
 			((ISupportInitialize)randomCountUpDown).BeginInit();
@@ -554,7 +554,7 @@ namespace VocabActivity
 			infoGroupBox.Controls.Add(wordPadButton);
 			infoGroupBox.Controls.Add(swapButton);
 			infoGroupBox.Controls.Add(clearButton);
-			infoGroupBox.Controls.Add(cdata);
+			infoGroupBox.Controls.Add(wordsGrid);
 			infoGroupBox.Controls.Add(instructionsTextBox);
 			infoGroupBox.Controls.Add(instructionsLabel);
 			infoGroupBox.Controls.Add(optionsGroupBox);
@@ -602,14 +602,14 @@ namespace VocabActivity
 			clearButton.Text = "Clear";
 			clearButton.UseVisualStyleBackColor = false;
 			clearButton.Click += ClearClick;
-			cdata.AllowUserToResizeRows = false;
+			wordsGrid.AllowUserToResizeRows = false;
 			alternatingCellStyle.ForeColor = Color.Black;
-			cdata.AlternatingRowsDefaultCellStyle = alternatingCellStyle;
-			cdata.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			cdata.BackgroundColor = Color.White;
-			cdata.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-			cdata.Columns.AddRange(new DataGridViewColumn[] { numberColumn, wordColumn, translationColumn });
-			cdata.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+			wordsGrid.AlternatingRowsDefaultCellStyle = alternatingCellStyle;
+			wordsGrid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			wordsGrid.BackgroundColor = Color.White;
+			wordsGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+			wordsGrid.Columns.AddRange(new DataGridViewColumn[] { numberColumn, wordColumn, translationColumn });
+			wordsGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
 			defaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
 			defaultCellStyle.BackColor = SystemColors.Window;
 			defaultCellStyle.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -617,18 +617,18 @@ namespace VocabActivity
 			defaultCellStyle.SelectionBackColor = Color.FromArgb(176, 216, 255);
 			defaultCellStyle.SelectionForeColor = Color.Black;
 			defaultCellStyle.WrapMode = DataGridViewTriState.False;
-			cdata.DefaultCellStyle = defaultCellStyle;
-			cdata.Location = new Point(18, 304);
-			cdata.Margin = new Padding(6, 6, 6, 6);
-			cdata.MultiSelect = false;
-			cdata.Name = "cdata";
-			cdata.Size = new Size(596, 656);
-			cdata.TabIndex = 6;
-			cdata.CellEndEdit += cdata_CellEndEdit;
-			cdata.CellEnter += cdata_CellEnter;
-			cdata.RowsAdded += cdata_RowsAdded;
+			wordsGrid.DefaultCellStyle = defaultCellStyle;
+			wordsGrid.Location = new Point(18, 304);
+			wordsGrid.Margin = new Padding(6, 6, 6, 6);
+			wordsGrid.MultiSelect = false;
+			wordsGrid.Name = "wordsGrid";
+			wordsGrid.Size = new Size(596, 656);
+			wordsGrid.TabIndex = 6;
+			wordsGrid.CellEndEdit += wordsGrid_CellEndEdit;
+			wordsGrid.CellEnter += wordsGrid_CellEnter;
+			wordsGrid.RowsAdded += wordsGrid_RowsAdded;
 			// Mono raises no RowsAdded when the user's typing commits the new row, only UserAddedRow.
-			cdata.UserAddedRow += (sender, e) => cdata_RowsAdded(sender, null);
+			wordsGrid.UserAddedRow += (sender, e) => wordsGrid_RowsAdded(sender, null);
 			numberColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
 			numberColumn.Frozen = true;
 			numberColumn.HeaderText = string.Empty;
@@ -770,7 +770,7 @@ namespace VocabActivity
 			timeLimitRadio.TabIndex = 0;
 			timeLimitRadio.Text = "Time limit";
 			timeLimitRadio.UseVisualStyleBackColor = true;
-			timeLimitRadio.CheckedChanged += CheckBoxTimer;
+			timeLimitRadio.CheckedChanged += TimeLimitCheckedChanged;
 			saveButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			saveButton.BackColor = Color.White;
 			saveButton.ForeColor = Color.Black;
@@ -823,7 +823,7 @@ namespace VocabActivity
 			Shown += CreatorForm_Shown;
 			infoGroupBox.ResumeLayout(false);
 			infoGroupBox.PerformLayout();
-			((ISupportInitialize)cdata).EndInit();
+			((ISupportInitialize)wordsGrid).EndInit();
 			optionsGroupBox.ResumeLayout(false);
 			optionsGroupBox.PerformLayout();
 			orderPanel.ResumeLayout(false);

@@ -20,7 +20,7 @@ namespace VocabActivity.Tests
 			m_Creator.TestStart += test => m_Events.Add("start " + test.Name);
 			m_Creator.Show();
 			Pump();
-			m_Grid = Find<DataGridView>(m_Creator, "cdata");
+			m_Grid = Find<DataGridView>(m_Creator, "wordsGrid");
 		}
 
 		public void Dispose()

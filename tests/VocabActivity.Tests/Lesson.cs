@@ -62,7 +62,7 @@ namespace VocabActivity.Tests
 				Find<RadioButton>(Creator, "randomRadio").Checked = true;
 				Find<NumericUpDown>(Creator, "randomCountUpDown").Value = random;
 			}
-			DataGridView grid = Find<DataGridView>(Creator, "cdata");
+			DataGridView grid = Find<DataGridView>(Creator, "wordsGrid");
 			for (int i = 0; i < words.Length; i += 2)
 				TypeRow(grid, words[i], words[i + 1]);
 			Find<Button>(Creator, "startButton").PerformClick();
