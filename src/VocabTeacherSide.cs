@@ -15,7 +15,7 @@ namespace VocabActivity
         public event EndActivityHandler EndActivity;
 
         InvokeHelper invokeHelper;
-        List<TestSession> list;
+        List<TestSession> sessions;
 
         IStateManager sm;
 
@@ -24,7 +24,7 @@ namespace VocabActivity
 
             invokeHelper = new InvokeHelper();
             sm = stm;
-            list = new List<TestSession>();
+            sessions = new List<TestSession>();
             if (stm.Events != null)
             {
                 stm.CommonOperationsInterface.Events.eventUserObjectReceived += new STM.Events.STMUserObjectReceived(StudentAnswerReceived);
@@ -47,7 +47,7 @@ namespace VocabActivity
             }
         }
 
-        #region anwser and results
+        #region answer and results
 
         private delegate void UserObjectHandler(IUser user, IClassRoom c, object o);
         void StudentAnswerReceived(IUser user, IClassRoom c, object o)
@@ -63,10 +63,10 @@ namespace VocabActivity
                 TestResult result = o as TestResult;
                 // Sessions are looked up by a TestSession built from the test id alone, so IndexOf
                 // depends on TestSession equality comparing ids.
-                int j = result == null ? -1 : list.IndexOf(new TestSession(result.Id));
+                int j = result == null ? -1 : sessions.IndexOf(new TestSession(result.Id));
                 if (result != null && j != -1)
                 {
-                    TestSession v = list[j];
+                    TestSession v = sessions[j];
                     // A second answer from the same user throws in Dictionary.Add, and the catch
                     // below drops it, so only the first answer per user is kept.
                     v.testResult.Add(user, result);
@@ -139,11 +139,11 @@ namespace VocabActivity
             v.resultForm.EndTest += new ResultsForm.EndTestHandler(EndTest);
             v.resultForm.EndActivity += new ResultsForm.EndActivityHandler(RaiseEndActivity);
 
-            if (list.Contains(v))
+            if (sessions.Contains(v))
             {
-                list.Remove(v);
+                sessions.Remove(v);
             }
-            list.Add(v);
+            sessions.Add(v);
 
             IPropertyBag pbag = new PropertyBag();
 
@@ -157,12 +157,12 @@ namespace VocabActivity
         private void RaiseEndActivity(TestInfo info)
         {
             // A window event for a test that is no longer in the list is ignored.
-            int j = list.IndexOf(new TestSession(info.Id));
+            int j = sessions.IndexOf(new TestSession(info.Id));
             if (j == -1)
             {
                 return;
             }
-            TestSession v = list[j];
+            TestSession v = sessions[j];
 
             if (EndActivity != null)
             {
@@ -176,10 +176,10 @@ namespace VocabActivity
         /// </summary>
         private void EndTest(TestInfo info)
         {
-            int j = list.IndexOf(new TestSession(info.Id));
+            int j = sessions.IndexOf(new TestSession(info.Id));
             if (j != -1)
             {
-                TestSession v = list[j];
+                TestSession v = sessions[j];
                 IPropertyBag pbagRemove = new PropertyBag();
                 pbagRemove.SetProperty(States.TestInfo, null);
                 if (sm.CommonOperationsInterface != null)
@@ -201,10 +201,10 @@ namespace VocabActivity
             {
                 return;
             }
-            int j = list.IndexOf(new TestSession(info.Id));
+            int j = sessions.IndexOf(new TestSession(info.Id));
             if (j != -1)
             {
-                TestSession v = list[j];
+                TestSession v = sessions[j];
                 if (v.resultForm.Visible)
                 {
                     v.resultForm.Close();
@@ -219,10 +219,10 @@ namespace VocabActivity
             {
                 return;
             }
-            int j = list.IndexOf(new TestSession(info.Id));
+            int j = sessions.IndexOf(new TestSession(info.Id));
             if (j != -1)
             {
-                TestSession v = list[j];
+                TestSession v = sessions[j];
                 if (!v.resultForm.Visible)
                 {
                     // An owner form is created for the results window when it is not yet visible.
@@ -237,12 +237,12 @@ namespace VocabActivity
         void ShowToStudents(TestInfo info)
         {
             TestSession v = new TestSession(info.Id);
-            int j = list.IndexOf(v);
+            int j = sessions.IndexOf(v);
             if (j == -1)
             {
                 return;
             }
-            v = list[j];
+            v = sessions[j];
             foreach (KeyValuePair<IUser, TestResult> p in v.testResult)
             {
                 // Each user key is cast to IItem so that results can be sent to that one student.
@@ -262,11 +262,11 @@ namespace VocabActivity
                 return;
             }
             int j = -1;
-            for (int f = 0; f < list.Count; f++)
+            for (int f = 0; f < sessions.Count; f++)
             {
                 // A session matches only when both its classroom and its item equal the ones
                 // given.
-                if (list[f].classRoom.Equals(c) && list[f].item.Equals(i))
+                if (sessions[f].classRoom.Equals(c) && sessions[f].item.Equals(i))
                 {
                     j = f;
                     break;
@@ -279,11 +279,11 @@ namespace VocabActivity
 
             // The window is closed and the state removed before the entry leaves the list, since
             // both are reached through that entry.
-            list[j].resultForm.Close();
+            sessions[j].resultForm.Close();
             IPropertyBag pbagRemove = new PropertyBag();
             pbagRemove.SetProperty(States.TestInfo, null);
             sm.CommonOperationsInterface.RemoveState(c, i, pbagRemove);
-            list.RemoveAt(j);
+            sessions.RemoveAt(j);
         }
 
 
@@ -295,9 +295,9 @@ namespace VocabActivity
                 return;
             }
             int j = -1;
-            for (int f = 0; f < list.Count; f++)
+            for (int f = 0; f < sessions.Count; f++)
             {
-                if (list[f].classRoom.Equals(c) && list[f].item.Equals(i))
+                if (sessions[f].classRoom.Equals(c) && sessions[f].item.Equals(i))
                 {
                     j = f;
                     break;
@@ -309,7 +309,7 @@ namespace VocabActivity
             }
             // Ending goes through the results window, which raises its EndTest event and so
             // reaches the private EndTest(TestInfo).
-            list[j].resultForm.EndTestPublic();
+            sessions[j].resultForm.EndTestPublic();
         }
 
         #endregion
